@@ -59,6 +59,9 @@ public class EnemyAI : MonoBehaviour {
 		}else{
 			GetComponent<UnityEngine.AI.NavMeshAgent> ().Stop ();
 			GetComponent<UnityEngine.AI.NavMeshAgent> ().isStopped = true;
+			if (isSinking) {
+				transform.position -= Vector3.up * sinkSpeed * Time.deltaTime;
+			}
 		}
 
 	}

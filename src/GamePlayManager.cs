@@ -158,9 +158,15 @@ public class GamePlayManager : MonoBehaviour
     public void loadNextObjective()
     {
         // Random.Range with int bounds excludes the upper bound, so this picks indices 0 to 13.
-        // objectivePoints needs at least 14 entries. The same point can be chosen twice, which
-        // leaves fewer than the requested number active.
-        objectivePoints[Random.Range(0, 14)].SetActive(true);
+        // objectivePoints needs at least 14 entries. A point that is already active, such as the
+        // one calling this, is passed over and another is picked.
+        var point = objectivePoints[Random.Range(0, 14)];
+        while (point.activeSelf)
+        {
+            point = objectivePoints[Random.Range(0, 14)];
+        }
+
+        point.SetActive(true);
     }
 
     public void stop()
@@ -276,7 +282,9 @@ public class GamePlayManager : MonoBehaviour
     }
 
     private void RequestRewardedVideo()
-    {}
+    {
+        rewardBasedVideoAd.RequestRewardBasedVideo();
+    }
 
     public void showAdmobRewardedVideo()
     {
@@ -337,6 +345,10 @@ public class GamePlayManager : MonoBehaviour
         // vThirdPersonController.
         healthBar.value = player.gameObject.GetComponent<Invector.CharacterController.vThirdPersonController>()
             .currentHealth;
+        if (healthBar.value <= 0)
+        {
+            GameConstants.isLevelFail = true;
+        }
 
         if (Input.GetKeyUp(KeyCode.Escape))
         {
@@ -766,14 +778,14 @@ public class GamePlayManager : MonoBehaviour
 
     /// <summary>
     /// nextLevel runs here, so activeLevel already points past the finished level afterwards. That
-    /// is why analytics logs activeLevel - 1 and restartGame steps back. The analytics call runs
-    /// before nextLevel, so the logged number is one below the level actually finished.
+    /// is why restartGame steps back. The analytics call runs before nextLevel, so it logs the
+    /// level actually finished.
     /// </summary>
     public void LevelComplete()
     {
         TsAdsManager.ShowChartboost();
         GameConstants.privacyCount++;
-        Analytics.LogLevelComplete(GameConstants.activeLevel - 1);
+        Analytics.LogLevelComplete(GameConstants.activeLevel);
         levelCompletePanel.SetActive(true);
         nextLevel();
         toggleRatePanel(true);

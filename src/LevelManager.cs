@@ -47,11 +47,9 @@ public class LevelManager : MonoBehaviour
     {
         if (GameConstants.activeMode == 1)
         {
-            // The level is activated and the player moved before loadActivePlayer has assigned
-            // gpm.player. The transform changes therefore apply to whatever player references in
-            // the inspector.
-            loadLevel();
+            // loadActivePlayer assigns gpm.player first, so the level moves the chosen hero.
             gpm.loadActivePlayer();
+            loadLevel();
             gpm.dialogScript.showDialog();
         }
         else
@@ -60,8 +58,7 @@ public class LevelManager : MonoBehaviour
             gpm.arrow[0].SetActive(false);
             gpm.arrow[1].SetActive(false);
             gpm.arrow[2].SetActive(false);
-            // This asks for four objectives, but loadNextObjective picks at random and can repeat
-            // one, so fewer may become active.
+            // Four objectives; loadNextObjective passes over a point that is already active.
             for (var j = 0; j < 4; j++)
             {
                 gpm.loadNextObjective();

@@ -16,6 +16,8 @@ public class ObjectivePosition : MonoBehaviour
 
     bool oneTimeCheck;
     int hitCount = 0;
+    // Fire hits, counted by FireCollisionForwardScript: the third explodes this car.
+    public int fireHitCount = 0;
     // Start is called before the first frame update
     void Start()
     {

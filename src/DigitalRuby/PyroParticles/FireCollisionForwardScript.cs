@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace DigitalRuby.PyroParticles
@@ -5,8 +6,7 @@ namespace DigitalRuby.PyroParticles
     public class FireCollisionForwardScript : MonoBehaviour
     {
         public ICollisionHandler CollisionHandler;
-        GameObject other;
-        int hitCount = 0;
+        Queue<GameObject> hitEnemies = new Queue<GameObject>();
 
         public void OnCollisionEnter(Collision col)
         {
@@ -35,26 +35,26 @@ namespace DigitalRuby.PyroParticles
 
             if (col.gameObject.tag == "Vehicle")
             {
-                // hitCount belongs to this projectile, not the vehicle: hits 1 and 2 only count,
-                // and the third sets off the explosion.
-                if (hitCount == 2)
+                // The count is kept on the car that was hit: its hits 1 and 2 only count, and the
+                // third sets off the explosion.
+                ObjectivePosition car = col.gameObject.GetComponent<ObjectivePosition>();
+                if (car.fireHitCount == 2)
                 {
-                    col.gameObject.GetComponent<ObjectivePosition>().explosion.SetActive(true);
-                    hitCount = 0;
-                    Invoke("destroyCar", 5f);
+                    car.explosion.SetActive(true);
+                    car.fireHitCount = 0;
+                    car.Invoke("destroyCar", 5f);
                     GameConstants.carDestructionCount++;
                 }
                 else
                 {
-                    hitCount++;
+                    car.fireHitCount++;
                 }
             }
 
             if (col.gameObject.tag == "Enemy")
             {
-                // Only the last enemy hit is remembered, so an overlapping hit within 0.5 s leaves
-                // the earlier enemy slowed and blue.
-                other = col.gameObject;
+                // Each enemy hit is queued, and each resumePlay restores the oldest, 0.5 s after its hit.
+                hitEnemies.Enqueue(col.gameObject);
                 if (GameConstants.activeCharacter == 1)
                 {
                     // Health is lowered directly, and nothing here keeps it from going below zero.
@@ -78,6 +78,7 @@ namespace DigitalRuby.PyroParticles
         }
         public void resumePlay()
         {
+            GameObject other = hitEnemies.Dequeue();
             other.gameObject.GetComponentInChildren<SkinnedMeshRenderer>().material.color = Color.white;
             other.GetComponent<Animator>().speed = 1;
 
