@@ -141,6 +141,9 @@ public class LevelTests : GameTest
         Engine.RunFrame();
         Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);
         Assert.Equal(2, GameConstants.activeLevel);
+        gpm = Play(2);
+        Run(1.1f);
+        Assert.False(gpm.levelFailPanel.activeSelf);
     }
 
     [Fact]

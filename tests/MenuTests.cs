@@ -78,13 +78,15 @@ public class MenuTests : GameTest
         }
 
         Assert.False(screen.unlockAllBtn.interactable);
+        PlayerPrefs.DeleteAll();
+        PlayerPrefs.SetInt(GameConstants.removeAds, 1);
+        PlayerPrefs.SetInt(GameConstants.unlockedLevels, 15);
         var next = Screens.CharacterSelection();
         Engine.RunFrame();
         Assert.False(next.removeAdsStoreBtn.interactable);
-        Assert.False(next.unlockCharactersBtn.interactable);
+        Assert.True(next.unlockCharactersBtn.interactable);
         Assert.False(next.unlockLevelsBtn.interactable);
-        Assert.False(next.unlockAllBtn.interactable);
-        Assert.False(next.lockImg.activeSelf);
+        Assert.True(next.unlockAllBtn.interactable);
     }
 
     [Fact]

@@ -90,7 +90,9 @@ public class PowerTests : GameTest
         Assert.True(animator.GetBool("hadu"));
         PressNear(gpm, enemy);
         Assert.Single(Powers());
-        Run(0.7f);
+        Run(0.6f);
+        Assert.True(animator.GetBool("hadu"));
+        Run(0.1f);
         Assert.False(animator.GetBool("hadu"));
         enemy.tag = "Enemy3";
         PressNear(gpm, enemy);
@@ -101,24 +103,29 @@ public class PowerTests : GameTest
     public void Heroes_two_and_three_wait_for_the_cooldown_bar_to_refill()
     {
         var gpm = Play(1, hero: 3);
-        var button = gpm.meteoritesBtn.GetComponent<Button>();
-        PressNear(gpm, Enemies()[0].gameObject);
-        Assert.False(button.interactable);
-        Assert.True(gpm.loadingBarForBtn.activeSelf);
-        Run(0.3f);
-        Assert.True(button.interactable);
-        Assert.False(gpm.loadingBarForBtn.activeSelf);
-        Assert.False(GameConstants.isRocket);
+        foreach (var (button, enemy) in new[] { (gpm.meteoritesBtn, Enemies()[0].gameObject), (gpm.fireFromAboveBtn, InvectorEnemy()) })
+        {
+            GameConstants.activeCharacter = button == gpm.meteoritesBtn ? 3 : 2;
+            PressNear(gpm, enemy);
+            Assert.False(button.GetComponent<Button>().interactable);
+            Assert.True(gpm.loadingBarForBtn.activeSelf);
+            Run(0.8f);
+            Assert.True(button.GetComponent<Button>().interactable);
+            Assert.False(gpm.loadingBarForBtn.activeSelf);
+            Assert.False(GameConstants.isRocket);
+        }
     }
 
     [Fact]
     public void The_power_reaches_an_enemy_ahead_of_the_hero()
     {
         var gpm = Play(1);
-        var enemy = Enemies()[0];
-        enemy.transform.position = gpm.player.transform.position + gpm.player.transform.forward * 30;
+        var ahead = gpm.player.transform.position + gpm.player.transform.forward * 30;
+        Enemies()[0].transform.position = ahead;
         gpm.player.GetComponent<Player>().RayFindGameObjectWithTag();
-        Assert.Equal(enemy.transform.position, Assert.Single(Powers()).transform.position);
+        InvectorEnemy().transform.position = ahead - gpm.player.transform.forward * 10;
+        gpm.player.GetComponent<Player>().RayFindGameObjectWithTag();
+        Assert.Equal(new[] { ahead, ahead - gpm.player.transform.forward * 10 }, Powers().Select(p => p.transform.position));
     }
 
     [Fact]

@@ -19,7 +19,7 @@ namespace UnityEngine
         internal static string scene = "", nextScene;
 
         /// <summary>Counts fresh starts of the app, so services can begin anew with it.</summary>
-        public static int Session { get; private set; }
+        internal static int Session { get; private set; }
 
         /// <summary>
         /// One frame: Awake then Start for scripts new on active objects, Update, due invokes,
