@@ -85,26 +85,8 @@ namespace UnityEngine
             return copy;
         }
 
-        static object Remap(object value, Dictionary<Object, Object> map)
-        {
-            if (value is Object o && map.TryGetValue(o, out var mapped))
-            {
-                return mapped;
-            }
-
-            if (value is Array array)
-            {
-                var copy = (Array)array.Clone();
-                for (var i = 0; i < copy.Length; i++)
-                {
-                    copy.SetValue(Remap(copy.GetValue(i), map), i);
-                }
-
-                return copy;
-            }
-
-            return value;
-        }
+        static object Remap(object value, Dictionary<Object, Object> map) =>
+            value is Object o && map.TryGetValue(o, out var mapped) ? mapped : value;
     }
 
     public sealed class GameObject : Object
