@@ -18,21 +18,26 @@ public static class Program
     {
         switch (args.FirstOrDefault())
         {
-            case "GamePlay" when args.Length == 4:
-                GamePlay(int.Parse(args[1]), int.Parse(args[2]), int.Parse(args[3]));
-                return 0;
+            case "GamePlay" when args.Length == 4 && int.TryParse(args[1], out var level) && level >= 1 && level <= 15
+                                 && int.TryParse(args[2], out var hero) && int.TryParse(args[3], out var mode):
+                GamePlay(level, hero, mode);
+                break;
             case "CharacterSelection":
                 CharacterSelection();
-                return 0;
+                break;
             case "VehicleSelection":
                 VehicleSelection();
-                return 0;
+                break;
             default:
                 Console.WriteLine("usage: dotnet run --project example -- GamePlay <level 1-15> <hero 1-3> <mode 1-2>");
                 Console.WriteLine("       dotnet run --project example -- CharacterSelection");
                 Console.WriteLine("       dotnet run --project example -- VehicleSelection");
                 return 1;
         }
+
+        // The player closes the app.
+        Engine.Quit();
+        return 0;
     }
 
     /// <summary>The main menu comes first, then the scene asked for is loaded.</summary>

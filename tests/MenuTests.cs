@@ -196,12 +196,14 @@ public class MenuTests : GameTest
         Assert.Contains("GameAnalytics: design Shop:Buy:2", Output.ToString());
         Engine.Reset();
         var gpm = Screens.Make("GamePlayManager").AddComponent<GamePlayManager>();
-        gpm.gameObject.SendMessage("OnApplicationQuit");
+        Engine.Quit();
         Assert.DoesNotContain("MinutesPlayed", Output.ToString());
         gpm.gameObject.SetActive(false);
         Engine.RunFrame(250);
-        gpm.logGameTime();
+        gpm.gameObject.SetActive(true);
+        Engine.Quit();
         Assert.Contains("design GamePlay:MinutesPlayed:GreaterThanFour:", Output.ToString());
+        gpm.gameObject.SetActive(false);
         Engine.RunFrame(60);
         gpm.logGameTime();
         Assert.Contains("design GamePlay:MinutesPlayed:GreaterThanFive:", Output.ToString());

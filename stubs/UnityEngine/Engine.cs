@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop and its services (Time, Input, PlayerPrefs,
 // Application, Debug, SceneManager). Unity can't run here: Engine holds the calls a host makes in
-// its place, to run a frame, press a key, or start the app afresh.
+// its place, to run a frame, press a key, close the app, or start it afresh.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -75,6 +75,9 @@ namespace UnityEngine
 
         /// <summary>Input.GetKeyUp(key) is true during the next frame.</summary>
         public static void PressKey(KeyCode key) => keys[key] = Time.frameCount + 1;
+
+        /// <summary>The app closes: every live script gets OnApplicationQuit.</summary>
+        public static void Quit() => Scripts().ToList().Where(Live).ToList().ForEach(s => Send(s, "OnApplicationQuit"));
 
         /// <summary>Starts the app afresh: every object is gone, time is back at 0.</summary>
         public static void Reset()
