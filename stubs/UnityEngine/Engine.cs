@@ -77,7 +77,13 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) => keys[key] = Time.frameCount + 1;
 
         /// <summary>The app closes: every live script gets OnApplicationQuit.</summary>
-        public static void Quit() => Scripts().ToList().Where(Live).ToList().ForEach(s => Send(s, "OnApplicationQuit"));
+        public static void Quit()
+        {
+            foreach (var script in Scripts().ToList().Where(Live))
+            {
+                Send(script, "OnApplicationQuit");
+            }
+        }
 
         /// <summary>Starts the app afresh: every object is gone, time is back at 0.</summary>
         public static void Reset()
