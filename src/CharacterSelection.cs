@@ -144,7 +144,8 @@ public class CharacterSelection : MonoBehaviour
         }
         else
         {
-            lockImg.SetActive(true);
+            // The lock comes back only over a hero still locked, the one whose unlock button shows.
+            lockImg.SetActive(unlockBtn.activeSelf);
             storePanel.SetActive(false);
         }
     }

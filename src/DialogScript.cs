@@ -75,6 +75,8 @@ public class DialogScript : MonoBehaviour {
 		this.gameObject.SetActive (true);
 		this.dialogText.text = textToShow;
 		this.gameObject.GetComponentInChildren<Animator> ().SetBool ("complete",false);
+		CancelInvoke ("scaleDown");
+		CancelInvoke ("hideDialog");
 		Invoke ("scaleDown", 4.2f);
 	}
 	public void hideDialog(){

@@ -237,8 +237,7 @@ public class GamePlayManager : MonoBehaviour
 
     /// <summary>
     /// A press is ignored while isHadu is set, so a second shot cannot be queued during the 0.7 s
-    /// wind-up. Any call where that test fails falls to the else branch and clears the flag.
-    /// Characters 2 and 3 do nothing here.
+    /// wind-up. Only a release (val false) clears the flag. Characters 2 and 3 do nothing here.
     /// </summary>
     public void toggleHadukin(bool val)
     {
@@ -251,7 +250,7 @@ public class GamePlayManager : MonoBehaviour
                     Invoke("showHaduKin", 0.7f);
                     GameConstants.isHadu = true;
                 }
-                else
+                else if (!val)
                 {
                     player.GetComponent<Animator>().SetBool("hadu", false);
                     GameConstants.isHadu = false;
@@ -271,7 +270,7 @@ public class GamePlayManager : MonoBehaviour
                     Invoke("showHaduKin", 0.7f);
                     GameConstants.isHadu = true;
                 }
-                else
+                else if (!val)
                 {
                     player.GetComponent<Animator>().SetBool("hadu", false);
                     GameConstants.isHadu = false;

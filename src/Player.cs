@@ -13,6 +13,10 @@ public class Player : MonoBehaviour
     
     bool oneTimeCheck;
     bool radialBarCheck;
+    // Button A is down for one rendered frame, which may have no physics step: Update keeps the
+    // press, and the next physics step hands it to that step's OnTriggerStay calls.
+    bool attackPressed;
+    bool attackDown;
     float speedFactor = 0.1f;
     public float rayHeightFactor = 5f;
     // Start is called before the first frame update
@@ -45,7 +49,16 @@ public class Player : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (CrossPlatformInputManager.GetButtonDown("A"))
+        {
+            attackPressed = true;
+        }
+    }
 
+    void FixedUpdate()
+    {
+        attackDown = attackPressed;
+        attackPressed = false;
     }
 
     public void RayFindGameObjectWithTag()
@@ -72,9 +85,9 @@ public class Player : MonoBehaviour
     }
     public void OnTriggerStay(Collider other)
     {
-        // OnTriggerStay runs every physics step, so the press counts only while some collider is
-        // inside the trigger, and once for each overlapping collider.
-        if (CrossPlatformInputManager.GetButtonDown("A"))
+        // OnTriggerStay runs every physics step, so the press counts in the step after it, only
+        // while some collider is inside the trigger, and once for each overlapping collider.
+        if (attackDown)
         {
             // oneTimeCheck blocks further attacks until hidePower runs 0.7 seconds later.
             if (!oneTimeCheck)

@@ -17,6 +17,8 @@ public class PowerTests : GameTest
     {
         CrossPlatformInputManager.SetButtonDown("A");
         Engine.RunFrame();
+        // The frame that saw the press ran its physics step first: the trigger's turn is the next step.
+        Engine.RunFrame();
         gpm.player.SendMessage("OnTriggerStay", Collider(other));
     }
 
@@ -82,9 +84,11 @@ public class PowerTests : GameTest
     {
         var gpm = Play(4);
         var animator = gpm.player.GetComponent<Animator>();
-        PressNear(gpm, Cars()[0].gameObject);
-        Assert.Empty(Powers());
         var enemy = InvectorEnemy();
+        PressNear(gpm, Cars()[0].gameObject);
+        Engine.RunFrame();
+        gpm.player.SendMessage("OnTriggerStay", Collider(enemy));
+        Assert.Empty(Powers());
         PressNear(gpm, enemy);
         Assert.Equal(enemy.transform.position, Assert.Single(Powers()).transform.position);
         Assert.True(animator.GetBool("hadu"));

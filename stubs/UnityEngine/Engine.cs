@@ -22,8 +22,8 @@ namespace UnityEngine
         internal static int Session { get; private set; }
 
         /// <summary>
-        /// One frame: Awake then Start for scripts new on active objects, Update, due invokes,
-        /// timed destroys, then a requested scene load.
+        /// One frame: Awake then Start for scripts new on active objects, one physics step
+        /// (FixedUpdate), Update, due invokes, timed destroys, then a requested scene load.
         /// </summary>
         public static void RunFrame(float deltaTime = 0.02f)
         {
@@ -43,9 +43,12 @@ namespace UnityEngine
                 Send(script, "Start");
             }
 
-            foreach (var script in Scripts().Where(s => s.started).ToList().Where(Live))
+            foreach (var message in new[] { "FixedUpdate", "Update" })
             {
-                Send(script, "Update");
+                foreach (var script in Scripts().Where(s => s.started).ToList().Where(Live))
+                {
+                    Send(script, message);
+                }
             }
 
             for (var next = NextInvoke(); next.target is not null; next = NextInvoke())
@@ -117,6 +120,8 @@ namespace UnityEngine
         }
 
         internal static void Schedule(MonoBehaviour target, string method, float due) => invokes.Add((target, method, due));
+
+        internal static void Cancel(MonoBehaviour target, string method) => invokes.RemoveAll(c => c.target == target && c.method == method);
 
         internal static void Destroy(Object target, float delay)
         {

@@ -194,6 +194,8 @@ namespace UnityEngine
 
         /// <summary>Calls the named method once, that much scaled time later.</summary>
         public void Invoke(string methodName, float time) => Engine.Schedule(this, methodName, Time.time + time);
+
+        public void CancelInvoke(string methodName) => Engine.Cancel(this, methodName);
     }
 
     /// <summary>
