@@ -195,6 +195,7 @@ namespace UnityEngine
         /// <summary>Calls the named method once, that much scaled time later.</summary>
         public void Invoke(string methodName, float time) => Engine.Schedule(this, methodName, Time.time + time);
 
+        /// <summary>Drops this script's pending calls of the named method.</summary>
         public void CancelInvoke(string methodName) => Engine.Cancel(this, methodName);
     }
 
