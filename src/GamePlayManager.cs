@@ -44,7 +44,7 @@ public class GamePlayManager : MonoBehaviour
     public GameObject tutorial;
     public GameObject modeTutorial;
 
-    private RewardedVideo rewardBasedVideoAd;
+    private RewardedVideo rewardedVideo;
 
     private bool sirenCheck;
 
@@ -77,7 +77,7 @@ public class GamePlayManager : MonoBehaviour
             nextBtn.SetActive(false);
         }
 
-        rewardBasedVideoAd = FindObjectOfType<RewardedVideo>();
+        rewardedVideo = FindObjectOfType<RewardedVideo>();
         // Runs one second after Start, through Invoke by method name. Renaming
         // RequestRewardedVideo would silently stop the call.
         Invoke("RequestRewardedVideo", 1f);
@@ -282,12 +282,12 @@ public class GamePlayManager : MonoBehaviour
 
     private void RequestRewardedVideo()
     {
-        rewardBasedVideoAd.RequestRewardBasedVideo();
+        rewardedVideo.RequestRewardBasedVideo();
     }
 
     public void showAdmobRewardedVideo()
     {
-        rewardBasedVideoAd.showAdmobRewardedVideo();
+        rewardedVideo.showAdmobRewardedVideo();
     }
 
 
