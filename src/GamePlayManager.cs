@@ -622,12 +622,12 @@ public class GamePlayManager : MonoBehaviour
     /// </summary>
     public void resumeGame()
     {
-        Invoke("testing1", 0.4f);
+        Invoke("clearPauseCheck", 0.4f);
         Time.timeScale = 1;
         pausePanel.SetActive(false);
     }
 
-    public void testing1()
+    public void clearPauseCheck()
     {
         GameConstants.pauseCheck = false;
     }
