@@ -210,7 +210,7 @@ public class LevelManager : MonoBehaviour
             gpm.dialogScript.gameObject.SetActive(true);
             // Only level 9 replays the opening dialog after the cutscene, 1.2 s later, once the
             // fade has cleared.
-            Invoke("test", 1.2f);
+            Invoke("replayDialog", 1.2f);
         }
 
         if (GameConstants.activeLevel == 10)
@@ -267,7 +267,7 @@ public class LevelManager : MonoBehaviour
         gpm.fadeIn(1.5f);
     }
 
-    public void test()
+    public void replayDialog()
     {
         gpm.dialogScript.gameObject.SetActive(true);
         gpm.dialogScript.showDialog();
