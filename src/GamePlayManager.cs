@@ -696,9 +696,8 @@ public class GamePlayManager : MonoBehaviour
         if (GameConstants.activeLevel >= PlayerPrefs.GetInt(GameConstants.unlockedLevels, 0))
         {
             GameConstants.activeLevel += 1;
-            var lv = GameConstants.activeLevel;
-            Debug.Log("temp: " + lv);
-            PlayerPrefs.SetInt(GameConstants.unlockedLevels, lv);
+            Debug.Log("temp: " + GameConstants.activeLevel);
+            PlayerPrefs.SetInt(GameConstants.unlockedLevels, GameConstants.activeLevel);
             PlayerPrefs.Save();
         }
         else

@@ -43,11 +43,8 @@ public class RewardedVideo : MonoBehaviour
 
     public void RequestRewardBasedVideo()
     {
-        string rewardedVideoAd;
-        rewardedVideoAd  = GameConstants.AdmobRewardedVideoID;
-   
         AdRequest request = new AdRequest.Builder().Build();
-        this.rewardBasedVideoAd.LoadAd(request, rewardedVideoAd);
+        this.rewardBasedVideoAd.LoadAd(request, GameConstants.AdmobRewardedVideoID);
     }
 
     public void showAdmobRewardedVideo()
@@ -82,13 +79,11 @@ public class RewardedVideo : MonoBehaviour
 
     public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
-        GamePlayManager gpm = FindObjectOfType<GamePlayManager>();
         Debug.Log("Admob RewardedVideo FailedToLoad");
         Debug.Log("Admob RewardedVideo FailedToLoad 2");
     }
     public void HandleOnAdLoaded(object sender, EventArgs args)
     {
-        GamePlayManager gpm = FindObjectOfType<GamePlayManager>();
         Debug.Log("OnAdLoaded event received.");
         Debug.Log("OnAdLoaded event received. 2");
     }
